@@ -46,7 +46,7 @@ public static class Scene
     {
         SceneManager.LoadScene("level");
         Objects.Clear();
-        GameObject car = Make("car", 0.5f);
+        GameObject car = Make("car");
         car.transform.position = new Vector3(5f, 0.5f, 5f);
         car.transform.rotation = Quaternion.Euler(0f, 45f, 0f);
         car.AddComponent<Rigidbody>();

@@ -56,11 +56,7 @@ namespace UnityEngine
         }
     }
 
-    public class Object
-    {
-    }
-
-    public class GameObject : Object
+    public class GameObject
     {
         static readonly List<GameObject> all = new List<GameObject>();
 
@@ -120,7 +116,7 @@ namespace UnityEngine
         internal static List<GameObject> All { get { return all; } }
     }
 
-    public class Component : Object
+    public class Component
     {
         public GameObject gameObject;
 
