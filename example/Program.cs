@@ -16,7 +16,7 @@ public static class Scene
     public static readonly Dictionary<string, GameObject> Objects = new Dictionary<string, GameObject>();
     static readonly string[] Buttons = { "Gas", "Brake", "Left", "Right" };
     static readonly string[] Screens = { "level_complete_screen", "game_complete_screen", "game_over_screen_1" };
-    static readonly string[] Shown = { "map", "m_camera", "anim", "anim2", "p_anim", "instant_car" };
+    static readonly string[] Shown = { "map", "m_camera", "anim", "anim2", "p_anim", "instant_car", "Prison" };
 
     static GameObject Make(string name, float y = 0f)
     {
