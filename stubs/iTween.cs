@@ -38,11 +38,6 @@ public class iTween : MonoBehaviour
         return args.ContainsKey(key) ? Convert.ToSingle(args[key]) : 0f;
     }
 
-    bool IsLocal
-    {
-        get { return args.ContainsKey("islocal") && (bool)args["islocal"]; }
-    }
-
     void Update()
     {
         if (done)
@@ -59,21 +54,14 @@ public class iTween : MonoBehaviour
         if (!moving)
         {
             moving = true;
-            from = IsLocal ? transform.localPosition : transform.position;
+            // "islocal" changes nothing here: the stand-in has no hierarchy, so localPosition is position.
+            from = transform.position;
             to = new Vector3(args.ContainsKey("x") ? Number("x") : from.x,
                              args.ContainsKey("y") ? Number("y") : from.y,
                              args.ContainsKey("z") ? Number("z") : from.z);
         }
         float part = time <= 0f ? 1f : Math.Min(1f, (elapsed - delay) / time);
-        Vector3 at = new Vector3(from.x + (to.x - from.x) * part, from.y + (to.y - from.y) * part, from.z + (to.z - from.z) * part);
-        if (IsLocal)
-        {
-            transform.localPosition = at;
-        }
-        else
-        {
-            transform.position = at;
-        }
+        transform.position = new Vector3(from.x + (to.x - from.x) * part, from.y + (to.y - from.y) * part, from.z + (to.z - from.z) * part);
         if (part >= 1f)
         {
             done = true;
