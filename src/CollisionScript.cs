@@ -571,9 +571,10 @@ public class CollisionScript : MonoBehaviour {
 
     void OnCollisionEnter(Collision c)
     {
-        // Once the goal is reached, hitting obstacles or traffic no longer ends the game. The goal
-        // branches in turn check game_over, so a crash cannot later be followed by a completion.
-        if(!level_completed)
+        // Once the goal is reached or the game is already over, hitting obstacles or traffic no longer
+        // starts game over. The goal branches in turn check game_over, so a crash cannot later be
+        // followed by a completion.
+        if(!level_completed && !game_over)
         {
             if (c.gameObject.tag == "gameover" || c.gameObject.tag == "TrafficCar")
             {

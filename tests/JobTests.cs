@@ -1,6 +1,7 @@
 // One test a job of the jobs list, then the rules they rest on, all through the example's scene.
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -197,13 +198,15 @@ public class JobTests
         Assert.True(Scene.Get<Rigidbody>("car").isKinematic);
         Assert.False(Active("map"));
         Assert.Equal(0f, Scene.Get<Image>("Brake").color.a);
-        Run("wait 1.1");
+        // A second crash while the screen slides in starts no second ad.
+        Run("wait 0.3", "hit TrafficCar", "wait 0.8");
         Assert.Equal(4f, At("timer").y);
         Assert.Equal(0f, At("game_over_screen_1").y);
         Assert.Contains("Ad shown: Unity Ads", output.ToString());
         Assert.True(AudioListener.pause);
         Run("wait 0.82");
         Assert.Equal(0f, Time.timeScale);
+        Assert.Single(Regex.Matches(output.ToString(), "Ad shown"));
     }
 
     [Fact]
