@@ -59,10 +59,10 @@ public class Controller_bike_torvono : MonoBehaviour,IPointerDownHandler,IPointe
 
         if(gameObject.name == "Brake")
         {
-            if(gameObject.GetComponent<Controller_bike_torvono>().input>0f)
+            if(input>0f)
             {
                 PLAYER.GetComponent<BikeControl>().accelFwd = 0f;
-                PLAYER.GetComponent<BikeControl>().accelBack = (input)*-1f;
+                PLAYER.GetComponent<BikeControl>().accelBack = input*-1f;
             }
             else
             {
