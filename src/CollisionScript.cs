@@ -476,8 +476,8 @@ public class CollisionScript : MonoBehaviour {
                     // levelConditions 8 is the last level, so it shows game_complete_screen
                     // instead of level_complete_screen; the other levels in this group show the
                     // usual completion screen.
-                    int curLevel = PlayerPrefs.GetInt("levelConditions");
-                    if (curLevel == 8)
+                    int level = PlayerPrefs.GetInt("levelConditions");
+                    if (level == 8)
                     {
                         map.SetActive(false);
                         
