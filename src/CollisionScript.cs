@@ -605,8 +605,8 @@ public class CollisionScript : MonoBehaviour {
     {
         AudioListener.pause = false;
         Debug.Log("GETING POS___________");
-        Vector3 ce = car.transform.position;
-        car.transform.position =new Vector3(ce.x,0.03695989f,ce.z);
+        Vector3 carPos = car.transform.position;
+        car.transform.position =new Vector3(carPos.x,0.03695989f,carPos.z);
         car.transform.rotation = Quaternion.Euler(Vector3.zero);
         car.GetComponent<Rigidbody>().isKinematic = false;
         Debug.Log("showing canvas");
